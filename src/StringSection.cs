@@ -120,10 +120,10 @@ public class StringSection : System.IDisposable
 	{
 		BinarySearchCompare compareMethod = delegate(int middle)
 		{
-			long middleGuid = _section.sortedByResourceId[middle][0];
+			long middleResourceId = _section.sortedByResourceId[middle][0];
 			// The difference is a long, so large ids neither overflow nor wrap as an int
 			// subtraction could.
-			return resourceId - middleGuid;
+			return resourceId - middleResourceId;
 		};
 
 		int idx = BinarySearch(_section.sortedByResourceId, compareMethod);
